@@ -1,0 +1,35 @@
+using UnityEngine;
+
+
+public class HighwayCheckpointDetector : MonoBehaviour
+{
+    public const string TAG_CHECKPOINT = "checkpoint";
+
+    private PlayerController playerController;
+
+    public HighwayCheckpointDetector()
+    {
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        playerController = GetComponent<PlayerController>();
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == TAG_CHECKPOINT)
+        {
+            // The popup text embeds the same constant as the awarded points, so both always agree.
+            playerController.score.events.Push(
+                ScoreController.Event.Create(
+                    ScoreController.SCORE_CHECKPOINT,
+                    "+" + ScoreController.SCORE_CHECKPOINT + " XP " + Localizator.Instance().GetString(LANG.Key.CHECKPOINT) + "!")
+                );
+            // Destroys only the trigger collider, not its object, so the checkpoint cannot fire
+            // again while staying visible.
+            Destroy(other);
+        }
+    }
+}
