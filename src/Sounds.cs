@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Sounds : MonoBehaviour
+{
+    public AudioSource audioSource;
+    public AudioClip pedestrian;
+}

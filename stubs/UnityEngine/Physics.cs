@@ -1,0 +1,126 @@
+// Stand-in for the Unity engine: plain physics. A BoxCollider is a world-axis box around its object;
+// each frame overlapping pairs send OnTriggerEnter/OnTriggerExit (one side a trigger) or OnCollisionEnter
+// to both objects, and Raycast finds the nearest box along a ray. No forces, no rigid bodies.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+
+        internal virtual Vector3 Min => transform.position;
+        internal virtual Vector3 Max => transform.position;
+
+        public Vector3 ClosestPointOnBounds(Vector3 p) => new Vector3(
+            Math.Clamp(p.x, Min.x, Max.x), Math.Clamp(p.y, Min.y, Max.y), Math.Clamp(p.z, Min.z, Max.z));
+
+        internal bool Contains(Vector3 p) => ClosestPointOnBounds(p).Equals(p);
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+
+        internal override Vector3 Min => transform.position + center - size / 2;
+        internal override Vector3 Max => transform.position + center + size / 2;
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+
+        public Collision(Collider collider) => this.collider = collider;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Transform transform => collider?.transform;
+        public float distance { get; internal set; }
+        public Vector3 point { get; internal set; }
+    }
+
+    public static class Physics
+    {
+        internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+
+        private static List<Collider> Colliders() =>
+            EngineLoop.ActiveObjects().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).OrderBy(c => c.id).ToList();
+
+        private static bool Overlap(Collider a, Collider b) =>
+            a.Min.x < b.Max.x && b.Min.x < a.Max.x && a.Min.y < b.Max.y && b.Min.y < a.Max.y && a.Min.z < b.Max.z && b.Min.z < a.Max.z;
+
+        internal static void Step()
+        {
+            List<Collider> all = Colliders();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Count; i++)
+                for (int j = i + 1; j < all.Count; j++)
+                    if (all[i].gameObject != all[j].gameObject && Overlap(all[i], all[j])) now.Add((all[i], all[j]));
+
+            foreach ((Collider a, Collider b) in now.Where(p => !contacts.Contains(p)).ToList())
+            {
+                if (!a || !b || !a.enabled || !b.enabled) continue;
+                if (a.isTrigger || b.isTrigger)
+                {
+                    a.SendMessage("OnTriggerEnter", b);
+                    if (a && b) b.SendMessage("OnTriggerEnter", a);
+                }
+                else
+                {
+                    a.SendMessage("OnCollisionEnter", new Collision(b));
+                    if (a && b) b.SendMessage("OnCollisionEnter", new Collision(a));
+                }
+            }
+            // A pair that ends because a collider was disabled, destroyed or deactivated sends nothing.
+            foreach ((Collider a, Collider b) in contacts.Where(p => !now.Contains(p)).ToList())
+            {
+                if (!all.Contains(a) || !all.Contains(b) || !(a.isTrigger || b.isTrigger)) continue;
+                a.SendMessage("OnTriggerExit", b);
+                if (a && b) b.SendMessage("OnTriggerExit", a);
+            }
+            contacts.Clear();
+            contacts.UnionWith(now);
+        }
+
+        /// <summary>The nearest box hit by the ray within maxDistance, skipping a box that holds the ray's origin.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        {
+            hitInfo = default;
+            Vector3 d = direction.normalized;
+            float best = maxDistance;
+            foreach (Collider c in Colliders().Where(c => !c.Contains(origin)))
+            {
+                float near = 0, far = float.PositiveInfinity;
+                for (int axis = 0; axis < 3 && near <= far; axis++)
+                {
+                    float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
+                    float v = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
+                    float min = axis == 0 ? c.Min.x : axis == 1 ? c.Min.y : c.Min.z;
+                    float max = axis == 0 ? c.Max.x : axis == 1 ? c.Max.y : c.Max.z;
+                    if (Math.Abs(v) < 1e-6f)
+                    {
+                        if (o < min || o > max) far = -1;
+                        continue;
+                    }
+                    float t1 = (min - o) / v, t2 = (max - o) / v;
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (near <= far && near <= best)
+                {
+                    best = near;
+                    hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+    }
+}
