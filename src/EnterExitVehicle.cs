@@ -23,6 +23,8 @@ public class EnterExitVehicle : MonoBehaviour {
 
     void Start(){
 
+        RCCCamera = FindObjectOfType<RCC_Camera>();
+        TPSCamera = FindObjectOfType<SmoothCamera>();
         RCCCamera.onCameraToggled = OnRCCCameraChange;
 
         GameUI.Instance.btnExitVehicle.onClick.AddListener(() => {
