@@ -5,7 +5,7 @@ public class HighwayCheckpointDetector : MonoBehaviour
 {
     public const string TAG_CHECKPOINT = "checkpoint";
 
-    private PlayerController playerController;
+    private Player playerController;
 
     public HighwayCheckpointDetector()
     {
@@ -14,7 +14,7 @@ public class HighwayCheckpointDetector : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        playerController = GetComponent<PlayerController>();
+        playerController = GetComponent<Player>();
     }
 
     void OnTriggerEnter(Collider other)
@@ -22,10 +22,10 @@ public class HighwayCheckpointDetector : MonoBehaviour
         if (other.tag == TAG_CHECKPOINT)
         {
             // The popup text embeds the same constant as the awarded points, so both always agree.
-            playerController.score.events.Push(
-                ScoreController.Event.Create(
-                    ScoreController.SCORE_CHECKPOINT,
-                    "+" + ScoreController.SCORE_CHECKPOINT + " XP " + Localizator.Instance().GetString(LANG.Key.CHECKPOINT) + "!")
+            Score.Instance.events.Push(
+                Score.Event.Create(
+                    Score.SCORE_CHECKPOINT,
+                    "+" + Score.SCORE_CHECKPOINT + " XP " + Localizator.Instance().GetString(LANG.Key.CHECKPOINT) + "!")
                 );
             // Destroys only the trigger collider, not its object, so the checkpoint cannot fire
             // again while staying visible.
