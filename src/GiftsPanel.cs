@@ -75,8 +75,8 @@ public class GiftsPanel : MonoBehaviour
     {
         Log.i("consuming a reward: " + rewardCoins);
         GameController.AddXP(rewardCoins);
-        // Both menus must exist in the scene, since the results are used without a null check.
-        FindObjectOfType<MainMenu>().GiftConsumed("Congrats! You claimed " + rewardCoins + " XP!");
+        // The menu must exist in the scene, since the results are used without a null check.
+        FindObjectOfType<MainMenuController>().GiftConsumed("Congrats! You claimed " + rewardCoins + " XP!");
         FindObjectOfType<MainMenuController>().UpdateUI();
         rewardCoins = 0;
     }

@@ -48,7 +48,7 @@ public class MPMainMenu : MonoBehaviour, MPLobbyListener
     {
         // Send score to leaderboard
         if (status)
-            MPController.Instance.SendScoreToLeaderboard("YOUR_LEADERBOARD_ID", PlayerData.Instance.xp);
+            MPController.Instance.SendScoreToLeaderboard("YOUR_LEADERBOARD_ID", GameController.GetXP());
     }
 
     public void AcceptInvitation()
@@ -57,7 +57,7 @@ public class MPMainMenu : MonoBehaviour, MPLobbyListener
         // during that call.
         INVITATION_ACCEPTED = true;
         panelInvitation.SetActive(false);
-        GetComponent<MainMenu>().OnMultiplayerClicked();
+        GetComponent<MainMenuController>().OnMultiplayerClicked();
     }
 
     public void DeclineInvitation()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class MainMenuController : MonoBehaviour
@@ -15,5 +16,15 @@ public class MainMenuController : MonoBehaviour
     {
         lblMoney.text = "" + PrefsHelper.GetMoney();
         lblXP.text = "" + GameController.GetXP();
+    }
+
+    public void GiftConsumed(string message)
+    {
+        UIMessage.Show(message);
+    }
+
+    public void OnMultiplayerClicked()
+    {
+        SceneManager.LoadScene("Multiplayer");
     }
 }

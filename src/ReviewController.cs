@@ -14,7 +14,7 @@ public class ReviewController : MonoBehaviour
     // WEBCONFIGURATION CONSTANTS
     //
 
-    private const string SEND_URL = "http://ixmelix.com/apps/reviews/collector.php";
+    public static string SEND_URL = "http://ixmelix.com/apps/reviews/collector.php";
 
     //
     //  PREFERENCES CONSTANTS

@@ -91,6 +91,8 @@ namespace UnityEngine
             Application.openedUrls.Clear();
             Application.quitRequested = false;
             SceneManagement.SceneManager.loadedScene = null;
+            Social.signInAnswer = true;
+            Social.scores.Clear();
         }
 
         internal static IEnumerable<GameObject> ActiveObjects() => objects.Where(g => g.activeInHierarchy).ToList();
