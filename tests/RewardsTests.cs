@@ -30,6 +30,42 @@ public class RewardsTests : EngineTest
     }
 
     [Fact]
+    public void VideoRewardPaysOnlyAfter15Seconds()
+    {
+        var yt = Menu<YoutubeRewardController>();
+        yt.youtube = Make<Button>();
+        EngineLoop.Frame();
+        yt.youtube.onClick.Invoke();
+        Assert.Equal(WebConfigurator.Configuration().videoUrl, Application.openedUrls.Single());
+        yt.SendMessage("OnApplicationFocus", true);
+        Assert.Equal("Watch the video till the end to get the reward", message.text);
+        yt.youtube.onClick.Invoke();
+        // The 15 s pass.
+        typeof(YoutubeRewardController).GetField("validAfterTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(yt, System.DateTime.Now);
+        yt.SendMessage("OnApplicationFocus", true);
+        Assert.Equal("Earned XP: 200", message.text);
+        Assert.Equal("200", menu.lblXP.text);
+    }
+
+    [Fact]
+    public void GiftsPayOnReturn()
+    {
+        var gifts = Menu<GiftsPanel>();
+        gifts.btnSubscribe = Make<Button>();
+        gifts.RewardYoutubeSubscription(100);
+        Assert.EndsWith("sub_confirmation=1", Application.openedUrls.Single());
+        gifts.SendMessage("OnApplicationFocus", true);
+        Assert.Equal("Congrats! You claimed 100 XP!", message.text);
+        Assert.Equal("100", menu.lblXP.text);
+        Assert.False(gifts.btnSubscribe.interactable);
+        gifts.RewardYoutube(50);
+        Assert.Equal(WebConfigurator.Configuration().videoUrl, Application.openedUrls.Last());
+        gifts.SendMessage("OnApplicationFocus", true);
+        gifts.SendMessage("OnApplicationFocus", true);
+        Assert.Equal("Congrats! You claimed 50 XP!", message.text);
+    }
+
+    [Fact]
     public void RatingPaysOpensTheStoreAndCloses()
     {
         var rating = Menu<UIRatingDialog>();
