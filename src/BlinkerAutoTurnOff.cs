@@ -3,7 +3,7 @@ using UnityEngine;
 public class BlinkerAutoTurnOff : MonoBehaviour
 {
     private RCC_CarControllerV3 rcc;
-    private UIController ui;
+    private GameUI ui;
 
     private float steeringInput = 0;
     private float rotationDeltaTreshold = 0.02f;
@@ -11,7 +11,7 @@ public class BlinkerAutoTurnOff : MonoBehaviour
     void Start()
     {
         rcc = GetComponent<RCC_CarControllerV3>();
-        ui = FindObjectOfType<UIController>();
+        ui = FindObjectOfType<GameUI>();
         // Listeners fire on both on and off changes; the handlers act only when turned on.
         ui.leftBlinker.onValueChanged.AddListener((bool on) => { OnLeftBlinkerClicked(); });
         ui.rightBlinker.onValueChanged.AddListener((bool on) => { OnRightBlinkerClicked(); });

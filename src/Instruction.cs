@@ -7,6 +7,7 @@ public class Instruction : MonoBehaviour
 {
     public Intersection.Gate gate;
     public Intersection.Direction direction;
+    public bool blinkersOnly;
 
     private Intersection intersection;
 }
