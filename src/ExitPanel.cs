@@ -23,6 +23,11 @@ void Start ()
         {
             Close();
         });
+    adImage.GetComponent<Button>().onClick.AddListener(() =>
+        {
+            OnAdClicked();
+        }
+    );
 }
 
 public bool IsReady()
@@ -34,14 +39,6 @@ public void Show()
 {
     gameObject.SetActive(true);
     adImage.sprite = InterstitialAd.CreateSprite();
-
-    // A listener is added on every Show, so repeated opens make one click open the store page
-    // several times.
-    adImage.GetComponent<Button>().onClick.AddListener(() =>
-        {
-            OnAdClicked();
-        }
-    );
     btnExit.GetComponentInChildren<TextLocalizator>().UpdateText();
 }
 

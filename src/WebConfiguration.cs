@@ -11,6 +11,8 @@ public class WebConfiguration
     public static int AD_FACEBOOK = 2;
     public static int AD_IXMELIX = 3;
 
+    public static string AD_IMAGES_URL = "http://ixmelix.com/apps/webconfigurator/ads_480x320/";
+
     public int menuBreak;   //JSON FIELD: 0 = ad disabled, 1 = admob, 2 = facebook, 3 = ixmelix
     public int gameEnterBreak;  //JSON FIELD: 0 = ad disabled, 1 = admob, 2 = facebook, 3 = ixmelix
     public int gameBreak;   //JSON FIELD: 0 = ad disabled, 1 = admob, 2 = facebook, 3 = ixmelix
@@ -71,7 +73,7 @@ public class WebConfiguration
             return null;
         }
 
-        return "http://ixmelix.com/apps/webconfigurator/ads_480x320/" + interstitialAppId + ".jpg";
+        return AD_IMAGES_URL + interstitialAppId + ".jpg";
     }
 
     public string IconAdUrl()
@@ -91,7 +93,7 @@ public class WebConfiguration
             return null;
         }
 
-        return "http://ixmelix.com/apps/webconfigurator/ads_480x320/" + iconAppId + ".jpg";
+        return AD_IMAGES_URL + iconAppId + ".jpg";
     }
 
     public string MoreAppsUrl()
