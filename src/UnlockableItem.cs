@@ -15,7 +15,7 @@ public class UnlockableItem : MonoBehaviour
 
 		// Needs strictly more XP than cost, e.g. cost 500 unlocks at 501 XP; the vehicle unlock
 		// opens every item regardless.
-		isUnlocked = GameController.GetXP() > cost || UnlockVehiclesShopItem.AreVehiclesUnlocked();
+		isUnlocked = GameController.GetXP() > cost || UnlockVehiclesShopItem.AreVehiclesUnlocked() || PlayerPrefs.GetInt(id) == 1;
 	}
 
 	public void Unlock()
