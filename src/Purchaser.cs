@@ -103,6 +103,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             else
             {
                 Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+                UILoading.Close();
             }
         }
         else

@@ -16,7 +16,7 @@ public class UILoading : MonoBehaviour
 	void Awake()
 	{
 		loadingPanel = loadingGameObject;
-		loadingText = loadingPanel.GetComponentInChildren<Text>();
+		loadingText = loadingPanel.GetComponentInChildren<Text>(true);
 	}
 
 	public static void Show(string message = "loading...")
