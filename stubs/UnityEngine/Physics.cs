@@ -33,8 +33,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
 
         public Collision(Collider collider) => this.collider = collider;
     }
@@ -43,8 +41,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public static class Physics
@@ -117,7 +113,7 @@ namespace UnityEngine
                 if (near <= far && near <= best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
