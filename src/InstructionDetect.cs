@@ -57,6 +57,8 @@ public class InstructionDetect : MonoBehaviour
 
             if (exit == enter)
             {
+                usedBlinker = Intersection.Direction.FORWARD;
+                enterDone = false;
                 return;
             }
 

@@ -75,7 +75,6 @@ public class NativeHandler : MonoBehaviour
         }
         catch (Exception)
         {
-            SendCallback();
         }
     }
 

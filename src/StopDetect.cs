@@ -25,11 +25,15 @@ public class StopDetect : MonoBehaviour
 				+ Localizator.Instance().GetString(LANG.Key.STOP_ON_SIGN) + "!"));
 			shouldStop = false;
 
-			// disable collider so it can trigger stop exit event when car leaves
+			// disable collider until the car is out of it; it is enabled again below
 			if (stopCollider)
 			{
 				stopCollider.enabled = false;
 			}
+		}
+		else if (stopCollider && !stopCollider.enabled && !stopCollider.bounds.Intersects(GetComponentInChildren<Collider>().bounds))
+		{
+			stopCollider.enabled = true;
 		}
 	}
 

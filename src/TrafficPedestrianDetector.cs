@@ -2,16 +2,20 @@ using UnityEngine;
 
 public class TrafficPedestrianDetector : MonoBehaviour {
 
+	private int pedestrianCount;
+
 	void OnTriggerEnter (Collider other ){
 		if (other.tag == "pedestrian") {
 			// The vehicle controller may sit on this object or any parent.
+			pedestrianCount++;
 			GetComponentInParent<TrafficVehicleController> ().pedestrianDetected = true;
 	
 		}
 	}
 	void OnTriggerExit (Collider other ){
 		if (other.tag == "pedestrian") {
-			GetComponentInParent<TrafficVehicleController> ().pedestrianDetected = false;
+			pedestrianCount--;
+			GetComponentInParent<TrafficVehicleController> ().pedestrianDetected = pedestrianCount > 0;
 	
 		}
 	}

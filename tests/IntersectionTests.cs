@@ -61,6 +61,13 @@ public class IntersectionTests : EngineTest
     {
         Assert.Equal(0, Drive(180, l => Ins(D.RIGHT)));
         Assert.True(box.activeSelf);
+        s.car.transform.position = new Vector3(-10, 0, 20); // in again from the west, turning right
+        s.car.transform.rotation = Quaternion.Euler(0, 90, 0);
+        s.ui.rightBlinker.isOn = true;
+        EngineLoop.Run(1);
+        s.car.transform.rotation = Quaternion.Euler(0, 180, 0);
+        EngineLoop.Run(1.5f);
+        Assert.Equal(150, GameController.GetXP());
         Assert.Equal(0, Drive(90, l => Ins(D.LEFT), mode: PlayerSelection.GameMode.FREE_RIDE));
         Assert.Equal(0, GameController.Instance.directionPassedCount);
     }
@@ -97,10 +104,14 @@ public class IntersectionTests : EngineTest
         eye.gameObject.AddComponent<TrafficPedestrianDetector>();
         eye.transform.SetParent(car.transform);
         var man = LevelScene.Box("pedestrian", new Vector3(0, 0, 20), Vector3.one);
+        var other = LevelScene.Box("pedestrian", new Vector3(1, 0, 20), Vector3.one);
         EngineLoop.Run(3);
         float z = car.transform.position.z;
         Assert.InRange(z, 10, 14);
         man.transform.position = new Vector3(0, 0, -50);
+        EngineLoop.Run(1);
+        Assert.Equal(z, car.transform.position.z);
+        other.transform.position = new Vector3(0, 0, -50);
         EngineLoop.Run(1);
         Assert.True(car.transform.position.z > z + 5);
     }

@@ -50,6 +50,11 @@ public class LevelRulesTests : EngineTest
         Assert.Equal("-100 XP Not stopping on the stop sign!", s.message.text);
         EngineLoop.Run(3); // from behind
         Assert.Equal(0, XP);
+        s.car.transform.position = Vector3.zero; // the same sign again
+        EngineLoop.Run(1);
+        s.car.speed = 0;
+        EngineLoop.Run(0.1f);
+        Assert.Equal(100, XP);
     }
 
     [Fact]

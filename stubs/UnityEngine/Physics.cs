@@ -19,6 +19,16 @@ namespace UnityEngine
             Math.Clamp(p.x, Min.x, Max.x), Math.Clamp(p.y, Min.y, Max.y), Math.Clamp(p.z, Min.z, Max.z));
 
         internal bool Contains(Vector3 p) => ClosestPointOnBounds(p).Equals(p);
+
+        public Bounds bounds => new Bounds { min = Min, max = Max };
+    }
+
+    public struct Bounds
+    {
+        public Vector3 min, max;
+
+        public bool Intersects(Bounds b) =>
+            min.x <= b.max.x && b.min.x <= max.x && min.y <= b.max.y && b.min.y <= max.y && min.z <= b.max.z && b.min.z <= max.z;
     }
 
     public class BoxCollider : Collider
