@@ -27,8 +27,9 @@ namespace UnityEngine
     {
         public Vector3 min, max;
 
+        /// <summary>Boxes that only touch don't intersect, as the physics counts no contact for them.</summary>
         public bool Intersects(Bounds b) =>
-            min.x <= b.max.x && b.min.x <= max.x && min.y <= b.max.y && b.min.y <= max.y && min.z <= b.max.z && b.min.z <= max.z;
+            min.x < b.max.x && b.min.x < max.x && min.y < b.max.y && b.min.y < max.y && min.z < b.max.z && b.min.z < max.z;
     }
 
     public class BoxCollider : Collider
@@ -60,16 +61,13 @@ namespace UnityEngine
         private static List<Collider> Colliders() =>
             EngineLoop.ActiveObjects().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).OrderBy(c => c.id).ToList();
 
-        private static bool Overlap(Collider a, Collider b) =>
-            a.Min.x < b.Max.x && b.Min.x < a.Max.x && a.Min.y < b.Max.y && b.Min.y < a.Max.y && a.Min.z < b.Max.z && b.Min.z < a.Max.z;
-
         internal static void Step()
         {
             List<Collider> all = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
-                    if (all[i].gameObject != all[j].gameObject && Overlap(all[i], all[j])) now.Add((all[i], all[j]));
+                    if (all[i].gameObject != all[j].gameObject && all[i].bounds.Intersects(all[j].bounds)) now.Add((all[i], all[j]));
 
             foreach ((Collider a, Collider b) in now.Where(p => !contacts.Contains(p)).ToList())
             {
