@@ -5,16 +5,12 @@ public class HighwayCheckpointDetector : MonoBehaviour
 {
     public const string TAG_CHECKPOINT = "checkpoint";
 
-    private Player playerController;
-
-    public HighwayCheckpointDetector()
-    {
-    }
+    private Player player;
 
     // Use this for initialization
     void Start()
     {
-        playerController = GetComponent<Player>();
+        player = GetComponent<Player>();
     }
 
     void OnTriggerEnter(Collider other)
