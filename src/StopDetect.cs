@@ -21,7 +21,7 @@ public class StopDetect : MonoBehaviour
 		// check if the player is stopping. the script checks for a 1f tolerance
 		if (shouldStop && Player.Instance.rcc.speed < 1f)
 		{
-			Score.Instance.events.Push(Score.Event.Create(100, "+100 XP " 
+			Score.Instance.events.Push(Score.Event.Create(Score.SCORE_STOP, "+" + Score.SCORE_STOP + " XP " 
 				+ Localizator.Instance().GetString(LANG.Key.STOP_ON_SIGN) + "!"));
 			shouldStop = false;
 
