@@ -31,11 +31,6 @@ public class MessageFormatter
             secsStr = string.Empty + secs;
         }
 
-        string timeStr = minsStr + ":" + secsStr;
-
-
-        return timeStr;
-
-
+        return minsStr + ":" + secsStr;
     }
 }
