@@ -26,7 +26,7 @@ public class WebConfiguration
     public int currentAppVersion;   //JSON FIELD: App version, useful to force update for users
 
     public string appIdsJson;       //JSON FIELD: json string att that contains the Android IDs of this game
-    public AppIds[] appIds;         //parsed Android IDs of this game after parsing DeliveryJSON
+    public AppIds[] appIds;         //parsed Android IDs of this game after parsing appIdsJson
 
     public string videoUrl;         //JSON FIELD: general video tutorial youtube url
 
