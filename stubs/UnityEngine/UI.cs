@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: UI components, events, images and sound. Nothing is drawn or played:
 // the components keep their state, so the scripts and the host's part can read it.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events
@@ -12,19 +13,14 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void Invoke() => listeners.ToArray().ForEach(l => l());
+        public void Invoke() => listeners.ToList().ForEach(l => l());
     }
 
     public class UnityEvent<T0>
     {
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void Invoke(T0 arg0) => listeners.ToArray().ForEach(l => l(arg0));
-    }
-
-    internal static class ArrayExtensions
-    {
-        public static void ForEach<T>(this T[] items, System.Action<T> action) => System.Array.ForEach(items, action);
+        public void Invoke(T0 arg0) => listeners.ToList().ForEach(l => l(arg0));
     }
 }
 
