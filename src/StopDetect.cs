@@ -6,6 +6,7 @@ public class StopDetect : MonoBehaviour
 
 	private bool shouldStop = false;
 	private Collider stopCollider;
+	private Bounds stopBounds;
 
     void Start()
     {
@@ -25,13 +26,14 @@ public class StopDetect : MonoBehaviour
 				+ Localizator.Instance().GetString(LANG.Key.STOP_ON_SIGN) + "!"));
 			shouldStop = false;
 
-			// disable collider until the car is out of it; it is enabled again below
+			// disable collider until the car is out of its box, kept here as a disabled collider has none; it is enabled again below
 			if (stopCollider)
 			{
+				stopBounds = stopCollider.bounds;
 				stopCollider.enabled = false;
 			}
 		}
-		else if (stopCollider && !stopCollider.enabled && !stopCollider.bounds.Intersects(GetComponentInChildren<Collider>().bounds))
+		else if (stopCollider && !stopCollider.enabled && !stopBounds.Intersects(GetComponentInChildren<Collider>().bounds))
 		{
 			stopCollider.enabled = true;
 		}

@@ -20,7 +20,8 @@ namespace UnityEngine
 
         internal bool Contains(Vector3 p) => ClosestPointOnBounds(p).Equals(p);
 
-        public Bounds bounds => new Bounds { min = Min, max = Max };
+        /// <summary>Empty when the collider is disabled or its object inactive, as in the engine.</summary>
+        public Bounds bounds => enabled && gameObject.activeInHierarchy ? new Bounds { min = Min, max = Max } : new Bounds();
     }
 
     public struct Bounds
